@@ -11,12 +11,10 @@ using System.Windows.Media;
 using ATVDrawUtils;
 using ATVInterfacesVB;
 
-using AspenTech.EDR.Drawing.Shapes;
 using AspenTech.EDR.Drawing;
 using AspenTech.EDR.Components.Plot;
 using System.Runtime.CompilerServices;
 using AspenTech.EDR.Infrastructure.Interfaces;
-using AspenTech.EDR.Drawing.Parser;
 using AspenTech.EDR.Infrastructure.Events;
 using Microsoft.VisualBasic;
 using Microsoft.VisualBasic.CompilerServices;
