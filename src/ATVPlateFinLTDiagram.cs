@@ -208,7 +208,7 @@ namespace ATVPlateFinLTDiagram
 
             num_Layers = Conversions.ToShort(mApp.Scalars["Exch_NumLayerTypes"].ValuePureSI);
 
-            short layerType;
+            short elementType;
             double pf_Length = mApp.Scalars["Exch_CoreLength"].ValuePureSI;
             if (!(Math.Abs(pf_Length - 0) < 1e-004))
             {
@@ -235,50 +235,50 @@ namespace ATVPlateFinLTDiagram
                             ry2 = stackMargine;
                             for (i = 1; i <= validSize; i++)
                             {
-                                layerType = Conversions.ToShort(mApp.Arrays["Layer_ElementType"].get_Values2PureSI(i, layerNo));
+                                elementType = Conversions.ToShort(mApp.Arrays["Layer_ElementType"].get_Values2PureSI(i, layerNo));
                                 //Rev_663 Not consider tube elements.
-                                if (layerType == 11 | layerType == 12 | layerType == 18 | layerType == 19 | layerType == 15)
+                                if (elementType == 11 | elementType == 12 | elementType == 18 | elementType == 19 | elementType == 15)
                                     continue;
 
                                 ry = ry2;
-                                double layer_Length = mApp.Arrays["Layer_ElementLength"].get_Values2PureSI(i, layerNo);
+                                double elementLength = mApp.Arrays["Layer_ElementLength"].get_Values2PureSI(i, layerNo);
 
-                                ry2 = ry + layer_Length * stackHeight;
+                                ry2 = ry + elementLength * stackHeight;
 
-                                if (layer_Length > 0)
+                                if (elementLength > 0)
                                 {
-                                    int layerStreamType;
-                                    layerStreamType = Conversions.ToShort(mApp.Arrays["Layer_StreamNo"].get_Values2PureSI(i, layerNo));
-                                    if (layerStreamType <= AspenTech.EDR.Components.Plot.StreamPlotViewBase.StreamColours.Count())
+                                    int streamNo;
+                                    streamNo = Conversions.ToShort(mApp.Arrays["Layer_StreamNo"].get_Values2PureSI(i, layerNo));
+                                    if (streamNo <= AspenTech.EDR.Components.Plot.StreamPlotViewBase.StreamColours.Count())
                                     {
-                                        if (layerStreamType > 0)
+                                        if (streamNo > 0)
                                         {
-                                            Colours[layerStreamType] = StreamPlotViewBase.StreamColours[layerStreamType - 1];
+                                            Colours[streamNo] = StreamPlotViewBase.StreamColours[streamNo - 1];
                                         }
                                         else
                                         {
-                                            Colours[layerStreamType] = Color.FromRgb(255, 255, 255);
+                                            Colours[streamNo] = Color.FromRgb(255, 255, 255);
                                         }
-                                        if (layerType == 1 | layerType == 2 | layerType == 6 | layerType == 5 | layerType == 8 | layerType == 9)//other than inlet headers and outlet headers, fins serrations
+                                        if (elementType == 1 | elementType == 2 | elementType == 6 | elementType == 5 | elementType == 8 | elementType == 9)//other than inlet headers and outlet headers, fins serrations
                                         {
                                             Drawing.Draw.FillColor = Color.FromRgb(224, 224, 224);
                                             Drawing.DrawBoxFilled((float)rx, (float)ry, (float)rx2, (float)ry2);
                                         }
                                         else
                                         {
-                                            Drawing.Draw.FillColor = Colours[layerStreamType];
+                                            Drawing.Draw.FillColor = Colours[streamNo];
                                             Drawing.DrawBoxFilled((float)rx, (float)ry, (float)rx2, (float)ry2);
                                         }
-                                        if (layerType == 1 | layerType == 2)
+                                        if (elementType == 1 | elementType == 2)
                                         {
                                             Drawing.DrawLine((float)rx, (float)ry, (float)rx2, (float)ry2);
                                             Drawing.DrawLine((float)rx, (float)ry2, (float)rx2, (float)ry);
                                         }
-                                        if (layerType == 6 | layerType == 5 | layerType == 8 | layerType == 9)
+                                        if (elementType == 6 | elementType == 5 | elementType == 8 | elementType == 9)
                                         {
                                             Drawing.DrawLine((float)(rx + boxWidth / 2), (float)ry, (float)(rx + boxWidth / 2), (float)ry2);
                                         }
-                                        if (layerType == 16)//Rev_663, 16 is other strcutures, 17 general structures
+                                        if (elementType == 16)//Rev_663, 16 is other strcutures, 17 general structures
                                         {
                                             break;
                                             //Excess the plate length.
