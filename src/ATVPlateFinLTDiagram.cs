@@ -292,7 +292,7 @@ namespace ATVPlateFinLTDiagram
                     ///after draw finishing, draw the stream No.                    
                     rx = rx2 + rangeX * 2;
                     rx2 = rx + boxWidth;
-                    for (color = 0; color <= 20; color++)
+                    for (color = 0; color <= G_NUM_STREAMS; color++)
                     {
                         if (Colours[color] != colori)
                         {
