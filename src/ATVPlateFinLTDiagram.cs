@@ -202,7 +202,7 @@ namespace ATVPlateFinLTDiagram
             Color[] Colours = new Color[21];
             Diagram.Cls();
             short numStreams;
-            Color colori = default(Color);
+            Color noColour = default(Color);
             numStreams = Conversions.ToShort(mApp.Scalars["Exch_NumStreams"].ValuePureSI);
             short num_Layers;
 
@@ -294,7 +294,7 @@ namespace ATVPlateFinLTDiagram
                     rx2 = rx + boxWidth;
                     for (color = 0; color <= G_NUM_STREAMS; color++)
                     {
-                        if (Colours[color] != colori)
+                        if (Colours[color] != noColour)
                         {
                             ry = stackMargine * color + 12;
                             ry2 = ry + boxWidth;
