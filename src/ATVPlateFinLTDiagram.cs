@@ -387,9 +387,7 @@ namespace ATVPlateFinLTDiagram
         {
             get
             {
-                const bool supportsZoom = true;
-
-                return supportsZoom;
+                return true;
             }
         }
 
