@@ -348,21 +348,21 @@ namespace ATVPlateFinLTDiagram
 
         private void ZDiagram_SizeChanged(object sender, SizeChangedEventArgs e)
         {
-            float preferP_Ratio;
-            preferP_Ratio = 1.0f;
+            float preferredRatio;
+            preferredRatio = 1.0f;
             float newRatio;
-            newRatio = (float)(1.0 / preferP_Ratio);
-            if (Diagram.ActualHeight < preferP_Ratio * Diagram.ActualWidth)
+            newRatio = (float)(1.0 / preferredRatio);
+            if (Diagram.ActualHeight < preferredRatio * Diagram.ActualWidth)
             {
                 Diagram.DiagramWidth = newRatio * Diagram.ActualHeight;
                 Diagram.DiagramHeight = Diagram.ActualHeight;
             }
             else
             {
-                Diagram.DiagramHeight = preferP_Ratio * Diagram.ActualWidth;
+                Diagram.DiagramHeight = preferredRatio * Diagram.ActualWidth;
                 Diagram.DiagramWidth = Diagram.ActualWidth;
             }
-            Diagram.PreferredAspectRatio = preferP_Ratio;
+            Diagram.PreferredAspectRatio = preferredRatio;
 
             Diagram.Cls();
             Refresh();
